@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using System.Reflection;
@@ -13,6 +12,8 @@ using System.IO;
 
 namespace Game
 {
+    public delegate void buttonDeleget(int id);
+
     class gameMenu
     {
         ContentManager content;
@@ -119,8 +120,8 @@ namespace Game
                 {
                     bool isCompile = false;
                     bool isMetod = false;
-                    // Remove(0, 8) drops the "players\" prefix and the next Remove drops a
-                    // four-character extension, so "players\Bob.dll" becomes "Bob". This runs
+                    // Remove(0, 8) drops the "players/" prefix and the next Remove drops a
+                    // four-character extension, so "players/Bob.dll" becomes "Bob". This runs
                     // outside the try, so each file name must keep at least four characters after
                     // the prefix. The type is then looked up by that bare name.
                     string name = x.Remove(0, 8);
@@ -132,7 +133,7 @@ namespace Game
                     {
                         // Assembly.LoadFile needs an absolute path, so the relative entry is
                         // joined to the current directory.
-                        Assembly asm = Assembly.LoadFile(topDirektory + "\\" + x);
+                        Assembly asm = Assembly.LoadFile(topDirektory + Path.DirectorySeparatorChar + x);
                         if (name == "тренер") break;
                         Type ilo = asm.GetType(name);
                         object instance = Activator.CreateInstance(ilo);
@@ -165,8 +166,8 @@ namespace Game
 
                 // Appending an empty string creates players.txt when it is absent, so the reader
                 // below can always open it.
-                File.AppendAllText(topDirektory + "\\players.txt", "");
-                StreamReader srr = new StreamReader(topDirektory + "\\players.txt");
+                File.AppendAllText(topDirektory + Path.DirectorySeparatorChar + "players.txt", "");
+                StreamReader srr = new StreamReader(topDirektory + Path.DirectorySeparatorChar + "players.txt");
                 string txt;
                 while ((txt = srr.ReadLine()) != null)
                 {
@@ -176,10 +177,10 @@ namespace Game
                     {
                         Assembly asm = Assembly.LoadFile(txt);
                         string name = "";
-                        // Scans backwards to the last backslash to take the file name. A line with
-                        // no backslash runs the index below zero and throws, and that entry is
+                        // Scans backwards to the last separator to take the file name. A line with
+                        // no separator runs the index below zero and throws, and that entry is
                         // skipped.
-                        for (int i = txt.Length - 1; ; i--){ if (txt[i]=='\\') break; name = txt[i] + name;}
+                        for (int i = txt.Length - 1; ; i--){ if (txt[i]==Path.DirectorySeparatorChar) break; name = txt[i] + name;}
                         name = name.Remove(name.Length - 4, 4);
                         if (name == "тренер") break;
                         Type ilo = asm.GetType(name);
