@@ -55,7 +55,11 @@ namespace Game.Tests
             File.WriteAllText(Path.Combine(folder, "players.txt"), "");
         }
 
-        public void Dispose() => work.CompleteAdding();
+        public void Dispose()
+        {
+            work.CompleteAdding();
+            Directory.Delete(folder, true);
+        }
     }
 
     [CollectionDefinition("game")]
