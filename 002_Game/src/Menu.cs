@@ -134,7 +134,7 @@ namespace Game
                         // Assembly.LoadFile needs an absolute path, so the relative entry is
                         // joined to the current directory.
                         Assembly asm = Assembly.LoadFile(topDirektory + Path.DirectorySeparatorChar + x);
-                        if (name == "тренер") break;
+                        if (name == "тренер") continue;
                         Type ilo = asm.GetType(name);
                         object instance = Activator.CreateInstance(ilo);
                         isCompile = true;
@@ -182,7 +182,7 @@ namespace Game
                         // skipped.
                         for (int i = txt.Length - 1; ; i--){ if (txt[i]==Path.DirectorySeparatorChar) break; name = txt[i] + name;}
                         name = name.Remove(name.Length - 4, 4);
-                        if (name == "тренер") break;
+                        if (name == "тренер") continue;
                         Type ilo = asm.GetType(name);
                         object instance = Activator.CreateInstance(ilo);
                         MethodInfo methodInfo = ilo.GetMethod("ai");

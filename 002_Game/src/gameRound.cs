@@ -46,7 +46,7 @@ namespace Game
         public gameRound(ContentManager content)
         {
             buttonOK = new button(0, "ok", 350, 400, buttonBreakKlik, content);
-            buttonOKChempion = new button(0, "ok", 350, 400, buttonBreakKlik, content);
+            buttonOKChempion = new button(0, "ok", 350, 400, buttonChempionKlik, content);
             fon2 = content.Load<Texture2D>("content/18s");
             abcRaundTime = new ABC(content, new Rectangle(330, 5, 100, 50));
             abcRaundTime.setSize(20);
@@ -252,10 +252,11 @@ namespace Game
                     j++;
                 }///////заполним первоначальный массив нулевых кординат
                 int aktiv;
-                // Group size by pool size: a pool of 2 or 3 plays at once, 5 or 6 split 3 + the
+                // Group size by pool size: a pool of 1, 2 or 3 plays at once, 5 or 6 split 3 + the
                 // rest, and everything else plays 4 at a time; 7 gives 4, then 3.
                 switch (number.Count)
                 {
+                    case 1: aktiv = 1; break;
                     case 2: aktiv = 2; break;
                     case 3: aktiv = 3; break;
                     case 5: aktiv = 3; break;
@@ -288,6 +289,7 @@ namespace Game
                     int aktiv;
                     switch (number.Count)
                     {
+                        case 1: aktiv = 1; break;
                         case 2: aktiv = 2; break;
                         case 3: aktiv = 3; break;
                         case 5: aktiv = 3; break;
@@ -315,8 +317,10 @@ namespace Game
                     for (int i = 0; i < jettons.Count; i++)
                     {
                         if (jettons[i].selfNumder() == j)
+                        {
                             aktivJetton(jettons[i]);///активируем жетон
-                        jettons[i].countRound++;
+                            jettons[i].countRound++;
+                        }
                     }
             }
         }
@@ -416,6 +420,10 @@ namespace Game
                 }
             }
             randomColor();
+        }
+        private void buttonChempionKlik(int x)
+        {
+            buttonOKChempion.visible = false;
         }
         private void readChempion(jetton playr)
         {

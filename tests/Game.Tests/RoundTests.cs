@@ -62,6 +62,16 @@ namespace Game.Tests
         });
 
         [Fact]
+        public void TrainerAloneStartsARound() => fx.Run(() =>
+        {
+            fx.Players();
+            fx.game.menu.loadPlaurs();
+            Click(Menu[0]);
+            Assert.True(Assert.Single(Jettons).selfActive());
+            Assert.Single(Bodys);
+        });
+
+        [Fact]
         public void EscapeStopsClockAndProceedResumes() => fx.Run(() =>
         {
             Click(Menu[0]);
@@ -133,6 +143,7 @@ namespace Game.Tests
             }
             Assert.True(champion.visible);
             Assert.Equal(4, Jettons.Count);
+            Assert.All(Jettons, j => Assert.Equal(Field<int>(fx.game.round, "isCountRaound"), j.countRound));
             var ranked = Jettons.OrderBy(j => j.selfNumder()).ToList();
             for (int i = 1; i < ranked.Count; i++)
                 Assert.True(ranked[i - 1].selfOchki() >= ranked[i].selfOchki());
@@ -141,6 +152,8 @@ namespace Game.Tests
             Assert.Equal("ПОБЕДИТЕЛем является- " + best.selfName() + "\n   выстрелов: " + best.selfCountShot()
                 + "\n   попаданий: " + best.selfCountShell_hit() + "\n   ранений: " + best.selfCountWounds(),
                 Text(Field<ABC>(fx.game.round, "abcChempion")));
+            Click(champion);
+            Assert.False(champion.visible);
         });
 
         [Fact]
