@@ -21,7 +21,7 @@ namespace Game
         List<button> buttons;
         Texture2D fonMenu;
 
-        formWTF WtfExit, WtfBreck, WtfFinish;
+        formConfirm confirmExit, confirmBreak, confirmFinish;
         infoForm errorInformForm, helpInformForm;
 
         public delegate void delegatAddJetton(jetton obdgect);
@@ -40,9 +40,9 @@ namespace Game
             buttons = new List<button>();
             fonMenu = content.Load<Texture2D>("content/plain");
 
-            WtfBreck = new formWTF(content, breakGame);
-            WtfExit = new formWTF(content, buttonExit);
-            WtfFinish = new formWTF(content, buttonFinish);
+            confirmBreak = new formConfirm(content, breakGame);
+            confirmExit = new formConfirm(content, buttonExit);
+            confirmFinish = new formConfirm(content, buttonFinish);
             errorInformForm = new infoForm(content, "");
             errorInformForm.falseVisible(0);
             helpInformForm = new infoForm(content, "");
@@ -51,11 +51,11 @@ namespace Game
             // Other methods reach these buttons by list position, not by id, so the insertion
             // order must not change. After the two-id toggle at position 5, position n holds id
             // n+1. For example, buttons[8] is "back" and buttons[9] is "break".
-            button butt = new button(0, "start", 350, 160, buttontKLic, content);
+            button butt = new button(0, "start", 350, 160, buttonKlik, content);
             butt.visible = true;
             buttons.Add(butt);
 
-            butt = new button(1, "proceed", 350, 100, buttontKLic, content);
+            butt = new button(1, "proceed", 350, 100, buttonKlik, content);
             butt.visible = false;
             buttons.Add(butt);
 
@@ -63,11 +63,11 @@ namespace Game
             butt.visible = true;
             buttons.Add(butt);
 
-            butt = new button(3, "help", 350, 280, buttontKLic, content);
+            butt = new button(3, "help", 350, 280, buttonKlik, content);
             butt.visible = true;
             buttons.Add(butt);
 
-            butt = new button(4, "exit", 350, 340, buttontKLic, content);
+            butt = new button(4, "exit", 350, 340, buttonKlik, content);
             butt.visible = true;
             buttons.Add(butt);
 
@@ -77,11 +77,11 @@ namespace Game
             butt.visible = false;
             buttons.Add(butt);
 
-            butt = new button(7, "lvl", 350, 220, buttontKLic, content);
+            butt = new button(7, "lvl", 350, 220, buttonKlik, content);
             butt.visible = false;
             buttons.Add(butt);
 
-            butt = new button(8, "loadPlaurs", 350, 280, buttontKLic, content);
+            butt = new button(8, "loadPlaurs", 350, 280, buttonKlik, content);
             butt.visible = false;
             buttons.Add(butt);
 
@@ -89,11 +89,11 @@ namespace Game
             butt.visible = false;
             buttons.Add(butt);
 
-            butt = new button(10, "break", 350, 160, buttontKLic, content);
+            butt = new button(10, "break", 350, 160, buttonKlik, content);
             butt.visible = false;
             buttons.Add(butt);
 
-            butt = new button(11, "finish", 350, 220, buttontKLic, content);
+            butt = new button(11, "finish", 350, 220, buttonKlik, content);
             butt.visible = false;
             buttons.Add(butt);
         }
@@ -135,15 +135,15 @@ namespace Game
                         // joined to the current directory.
                         Assembly asm = Assembly.LoadFile(topDirektory + Path.DirectorySeparatorChar + x);
                         if (name == "тренер") continue;
-                        Type ilo = asm.GetType(name);
-                        object instance = Activator.CreateInstance(ilo);
+                        Type type = asm.GetType(name);
+                        object instance = Activator.CreateInstance(type);
                         isCompile = true;
-                        MethodInfo methodInfo = ilo.GetMethod("ai");
+                        MethodInfo methodInfo = type.GetMethod("ai");
                         // This test call requires an "ai" method that accepts five int and two
                         // bool arguments. Its result is ignored, because the call only has to
                         // complete without throwing.
                         methodInfo.Invoke(instance, new object[] { 0,0,0, 0, 0,false,false });
-                        jetton jetton = new jetton(content, ilo, name);
+                        jetton jetton = new jetton(content, type, name);
                         isMetod = true;
 
                         addJetton(jetton);
@@ -167,9 +167,9 @@ namespace Game
                 // Appending an empty string creates players.txt when it is absent, so the reader
                 // below can always open it.
                 File.AppendAllText(topDirektory + Path.DirectorySeparatorChar + "players.txt", "");
-                StreamReader srr = new StreamReader(topDirektory + Path.DirectorySeparatorChar + "players.txt");
+                StreamReader reader = new StreamReader(topDirektory + Path.DirectorySeparatorChar + "players.txt");
                 string txt;
-                while ((txt = srr.ReadLine()) != null)
+                while ((txt = reader.ReadLine()) != null)
                 {
                     // Entries from the list file that fail are skipped silently and never reach
                     // the error report.
@@ -183,17 +183,15 @@ namespace Game
                         for (int i = txt.Length - 1; ; i--){ if (txt[i]==Path.DirectorySeparatorChar) break; name = txt[i] + name;}
                         name = name.Remove(name.Length - 4, 4);
                         if (name == "тренер") continue;
-                        Type ilo = asm.GetType(name);
-                        object instance = Activator.CreateInstance(ilo);
-                        MethodInfo methodInfo = ilo.GetMethod("ai");
+                        Type type = asm.GetType(name);
+                        object instance = Activator.CreateInstance(type);
+                        MethodInfo methodInfo = type.GetMethod("ai");
                         methodInfo.Invoke(instance, new object[] { 0, 0, 0, 0, 0, false, false});
-                        jetton jetton = new jetton(content, ilo, name);
-
-                        addJetton(jetton);
+                        addJetton(new jetton(content, type, name));
                     }
                     catch { }
                 }
-                srr.Close();
+                reader.Close();
             }
         }
         public void showError(string[] txt) 
@@ -217,11 +215,11 @@ namespace Game
         {
             if (isMenuVizibl)
             {
-                if (WtfBreck.visible || WtfExit.visible || WtfFinish.visible)
+                if (confirmBreak.visible || confirmExit.visible || confirmFinish.visible)
                 {
-                    WtfBreck.Update(gameTime);
-                    WtfExit.Update(gameTime);
-                    WtfFinish.Update(gameTime);
+                    confirmBreak.Update(gameTime);
+                    confirmExit.Update(gameTime);
+                    confirmFinish.Update(gameTime);
                 }
                 else
                     if (errorInformForm.visible || helpInformForm.visible)
@@ -239,11 +237,11 @@ namespace Game
             if (isMenuVizibl)
             {
                 spriteBatch.Draw(fonMenu, new Rectangle(160, 90, 380, 320), Color.White);
-                if (WtfBreck.visible || WtfExit.visible || WtfFinish.visible)
+                if (confirmBreak.visible || confirmExit.visible || confirmFinish.visible)
                 {
-                    WtfBreck.Draw(spriteBatch);
-                    WtfExit.Draw(spriteBatch);
-                    WtfFinish.Draw(spriteBatch);
+                    confirmBreak.Draw(spriteBatch);
+                    confirmExit.Draw(spriteBatch);
+                    confirmFinish.Draw(spriteBatch);
                 }
                 else
                 {
@@ -262,7 +260,7 @@ namespace Game
         /// Ids 2 and 9 do nothing here because those buttons are wired to optionKlik and backKlik.
         /// Ids 5 and 6 go to typeGame.
         /// </summary>
-        void buttontKLic(int id)
+        void buttonKlik(int id)
         {
             switch (id)
             {
@@ -278,7 +276,7 @@ namespace Game
                     showHelp();
                     break;
                 case 4:
-                    WtfExit.visible = true;
+                    confirmExit.visible = true;
                     break;
 
                 case 7:
@@ -291,9 +289,9 @@ namespace Game
                 case 9:
                     break;
                 case 10:
-                    WtfBreck.visible = true; break;
+                    confirmBreak.visible = true; break;
                 case 11:
-                    WtfFinish.visible = true;
+                    confirmFinish.visible = true;
                     break;
             }
         }
@@ -332,8 +330,8 @@ namespace Game
             {
                 // Popping "start" shows the pause menu: proceed, break and finish. A "no" entry
                 // from breakGame matches no case and leaves the buttons as they are.
-                string wtf = histori.Pop();
-                switch (wtf)
+                string entry = histori.Pop();
+                switch (entry)
                 {
                     case "option":
                         buttons[0].visible = true;
@@ -423,10 +421,10 @@ namespace Game
         int mousKlic = 0;
 
         public bool visible = false;
-        public button(int id, string fileName, int x, int y, buttonDeleget dElEgAtE, ContentManager content)
+        public button(int id, string fileName, int x, int y, buttonDeleget buttonPressed, ContentManager content)
         {
             idButton = id;
-            buttonPressed = dElEgAtE;
+            this.buttonPressed = buttonPressed;
             sprite = content.Load<Texture2D>("content/button/" + fileName);
             rectangle = new Rectangle(x, y, sprite.Width - sprite.Width * 3 / 5, sprite.Height - sprite.Height * 4 / 6);
             rectangle.X = x - rectangle.Width / 2;
@@ -485,8 +483,8 @@ namespace Game
         Texture2D sprite1, sprite2;
         int id1, id2, koordinatX;
 
-        public button2(int id,int id2, string fileName,string fileName2, int x, int y, buttonDeleget dElEgAtE, ContentManager content)
-            : base(id, fileName, x, y, dElEgAtE, content) 
+        public button2(int id,int id2, string fileName,string fileName2, int x, int y, buttonDeleget buttonPressed, ContentManager content)
+            : base(id, fileName, x, y, buttonPressed, content) 
         {
             koordinatX = x;
             id1 = id;
@@ -512,19 +510,19 @@ namespace Game
     /// <summary>
     /// Yes/no dialog. "Yes" hides it and calls the callback with 31, while "no" only hides it.
     /// </summary>
-    class formWTF
+    class formConfirm
     {
-        Texture2D spriteWTF;
+        Texture2D spriteConfirm;
         button buttonYes;
         button buttonNo;
         buttonDeleget buttonklic;
 
         public bool visible = false;
 
-        public formWTF(ContentManager content, buttonDeleget buttonklic)
+        public formConfirm(ContentManager content, buttonDeleget buttonklic)
         {
             this.buttonklic = buttonklic;
-            spriteWTF = content.Load<Texture2D>("content/button/wtf");
+            spriteConfirm = content.Load<Texture2D>("content/button/confirm");
             buttonNo = new button(30, "no", 450, 250, klicNO, content);
             buttonNo.visible = true;
             buttonYes = new button(31, "yes", 250, 250, klicYes, content);
@@ -550,7 +548,7 @@ namespace Game
         {
             if (visible)
             {
-                spriteBatch.Draw(spriteWTF, new Rectangle(250, 150, 200, 50), Color.White);
+                spriteBatch.Draw(spriteConfirm, new Rectangle(250, 150, 200, 50), Color.White);
                 buttonNo.Draw(spriteBatch);
                 buttonYes.Draw(spriteBatch);
             }

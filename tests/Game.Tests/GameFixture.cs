@@ -96,7 +96,7 @@ namespace Game.Tests
             button.klikButton(button.idButton);
         }
 
-        internal static void Answer(formWTF form, bool yes) => Click(Field<button>(form, yes ? "buttonYes" : "buttonNo"));
+        internal static void Answer(formConfirm form, bool yes) => Click(Field<button>(form, yes ? "buttonYes" : "buttonNo"));
 
         internal static string Text(ABC abc) => Field<string>(abc, "text");
 

@@ -120,7 +120,7 @@ namespace Game.Tests
             bool exiting = false;
             EventHandler<ExitingEventArgs> seen = (s, e) => { exiting = true; e.Cancel = true; };
             fx.game.Exiting += seen;
-            var ask = Field<formWTF>(fx.game.menu, "WtfExit");
+            var ask = Field<formConfirm>(fx.game.menu, "confirmExit");
             Click(Buttons(fx.game.menu)[4]);
             Assert.True(ask.visible);
             Answer(ask, false);

@@ -93,7 +93,7 @@ namespace Game.Tests
             Click(Menu[0]);
             fx.game.Frames(5);
             Pause();
-            var ask = Field<formWTF>(fx.game.menu, "WtfBreck");
+            var ask = Field<formConfirm>(fx.game.menu, "confirmBreak");
             Click(Menu[9]);
             Answer(ask, false);
             Assert.False(ask.visible);
@@ -117,7 +117,7 @@ namespace Game.Tests
             Click(Menu[0]);
             Pause();
             Click(Menu[10]);
-            Answer(Field<formWTF>(fx.game.menu, "WtfFinish"), true);
+            Answer(Field<formConfirm>(fx.game.menu, "confirmFinish"), true);
             Assert.Equal(new[] { "тренер", "player" }, Jettons.Select(j => j.selfName()));
             Assert.All(Jettons, j => Assert.True(j.selfOchki() == 0 && !j.selfActive() && !played.Contains(j)));
             Assert.Empty(Bodys);
