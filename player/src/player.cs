@@ -1,6 +1,6 @@
 public class player
 {
-    public string ai(int x, int x2, int x3, int x4, int x5, bool d1, bool d2)
+    public string ai(int x, int y, int closestRival, int nearestShell, int wounds, bool isDamaged, bool isFloor)
     {
         // Counter persists across calls; fires on the 11th call, then every 11th after.
         i++;
@@ -11,7 +11,7 @@ public class player
             return "fire";
         }
         
-        if (x4 != 0) 
+        if (nearestShell != 0)
             return "jump";
         else
             return "run";

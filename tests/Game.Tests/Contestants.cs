@@ -8,7 +8,7 @@ public class brokenAi
 public class bot
 {
     int calls = 0;
-    public string ai(int x, int x2, int x3, int x4, int x5, bool d1, bool d2)
+    public string ai(int x, int y, int closestRival, int nearestShell, int wounds, bool isDamaged, bool isFloor)
     {
         calls++;
         return calls % 7 == 0 ? "fire" : calls % 50 == 0 ? "jump" : "run";
