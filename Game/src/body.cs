@@ -22,7 +22,7 @@ namespace Game
         public delegatAddShot addShot = null;
         public delegatRequestDistance requestDistance = null;
         public ABC rezultRoundABC;
-        public Color colorrrr;
+        public Color color;
         public SpriteEffects turnEffect;
 
         Texture2D sprite;
@@ -39,7 +39,7 @@ namespace Game
         public body(Texture2D sprite, Color color)
         {
             this.sprite = sprite;
-            colorrrr = color;
+            this.color = color;
             if (color == Color.Red) slot = 1;
             if (color == Color.Blue) slot = 2;
             if (color == Color.Green) slot = 3;
@@ -123,7 +123,7 @@ namespace Game
         public void rezultRound()
         {
             rezultRoundABC.setText("\n\n" + countShot + "\n\n" + countShell_hit + "\n\n" + countWounds);
-            rezultRoundABC.setColor(colorrrr);
+            rezultRoundABC.setColor(color);
             rezultRoundABC.setSize(18);
             rezultRoundABC.rect.X = 200 + 100 * slot;
             rezultRoundABC.rect.Y = 250;

@@ -23,7 +23,7 @@ namespace Game
         private ABC abcChempion;//////агрессия реалтаймов(на каждый раунд менять)
         private button buttonOK;//////агрессия реалтаймов(на каждый раунд менять)
         private button buttonOKChempion;//////агрессия реалтаймов(на каждый раунд менять)
-        public List<test> TEST = new List<test>();
+        public List<sight> sights = new List<sight>();
         Stack<Color> colors;//////агрессия рандомов(на каждый раунд менять)
         List<blok> bloks;//////агрессия динамика(на каждый раунд менять)---блоки назначуються только при конструкторе
         List<shot> shots;//////агрессия динамика
@@ -31,11 +31,11 @@ namespace Game
         List<jetton> jettons;//////агрессия динамика(на каждый раунд менять)--метод трэнера
         Texture2D spriteBlok;
         Texture2D spriteBonus;
-        Texture2D fon2;
+        Texture2D fonPanel;
         int timeVizibleCountRound = 0;
         int GAMEtime = 30000;
         int isGAMEtime = 30000;
-        int shiftMiki = 0;
+        int lastWheel = 0;
         int shiftY = 0;
         bool isTrener = true;//////при смене трэнера блоки назначаются
         int isCountRaound = 0;//////текущий раунд---сичитать 0-3
@@ -47,7 +47,7 @@ namespace Game
         {
             buttonOK = new button(0, "ok", 350, 400, buttonBreakKlik, content);
             buttonOKChempion = new button(0, "ok", 350, 400, buttonChempionKlik, content);
-            fon2 = content.Load<Texture2D>("content/18s");
+            fonPanel = content.Load<Texture2D>("content/panel");
             abcRaundTime = new ABC(content, new Rectangle(330, 5, 100, 50));
             abcRaundTime.setSize(20);
             abcRaundTime.setColor(Color.White);
@@ -74,18 +74,18 @@ namespace Game
             for (int i = 0; i < 4; i++)
             {
 
-                test kkk = new test();
-                kkk.image2 = content.Load<Texture2D>("content/plain");
-                kkk.image = content.Load<Texture2D>("content/tttt");
-                TEST.Add(kkk);
+                sight sight = new sight();
+                sight.image2 = content.Load<Texture2D>("content/plain");
+                sight.image = content.Load<Texture2D>("content/sight");
+                sights.Add(sight);
             }
-            TEST[0].color = Color.White;
+            sights[0].color = Color.White;
 
-            TEST[1].color = Color.Red;
+            sights[1].color = Color.Red;
 
-            TEST[2].color = Color.Blue;
+            sights[2].color = Color.Blue;
 
-            TEST[3].color = Color.Green;
+            sights[3].color = Color.Green;
         }
         private void randomColor()
         {
@@ -126,37 +126,35 @@ namespace Game
             // over the side panel at x 700-900, y 0-500.
             if (jettons.Count > 8 && mouse.X > 700 && (mouse.X < 900) && (mouse.Y > 0) && (mouse.Y < 500))/////проверка контроля отображением жетонов.
             {
-                bool isBool = false;
+                bool isScrolled = false;
                 // Only the direction of the wheel change counts, not its size, so each notch moves
-                // the list 10 pixels; shiftMiki stores the last wheel value as the reference.
-                if ((mouse.ScrollWheelValue > shiftMiki))////если сдвиг увеличился.получаем право прокрутки
+                // the list 10 pixels; lastWheel stores the last wheel value as the reference.
+                if ((mouse.ScrollWheelValue > lastWheel))////если сдвиг увеличился.получаем право прокрутки
                 {
                     // Scrolls up only while the bottom of the list (60 pixels per token) still
                     // lies below the 500-pixel panel edge.
                     if (!((jettons.Count) * 60 + shiftY <= 500)) ////если сдвиг за нижней границей.то прокрутка доступна.
                         shiftY -= 10;/////двигаем.
-                    shiftMiki = mouse.ScrollWheelValue;////изменяем точку отсчета
-                    isBool = true;
+                    lastWheel = mouse.ScrollWheelValue;////изменяем точку отсчета
+                    isScrolled = true;
                 }
-                if (mouse.ScrollWheelValue < shiftMiki)///если сдвиг уменьшился
+                if (mouse.ScrollWheelValue < lastWheel)///если сдвиг уменьшился
                 {
                     // Scrolls back down only while the list is above its starting offset of 0.
                     if (!(shiftY >= -1))///если сдвиг за верхней границей.то прокрутка доступна.
                         shiftY += 10;////двигаем.
-                    shiftMiki = mouse.ScrollWheelValue;////изменяем точку отсчета
-                    isBool = true;
+                    lastWheel = mouse.ScrollWheelValue;////изменяем точку отсчета
+                    isScrolled = true;
                 }
                 ///////если изменения были то присваиваем новую кординату жетонам
-                if (isBool)///если в этом есть смысл!! если сдвиг в границах
+                if (isScrolled)///если в этом есть смысл!! если сдвиг в границах
                     foreach (jetton i in jettons)///выполняем перебор всех жетонов
                         i.setShiftY(shiftY);///изменяем их кординаты.
             }
             ////////////////////////////если пауза не убрана то вычислять нижний код.
             if (!isPause)
             {
-                KeyboardState kstate;
-                kstate = Keyboard.GetState();
-                if (kstate.IsKeyDown(Keys.Escape))
+                if (Keyboard.GetState().IsKeyDown(Keys.Escape))
                 {
                     isPause = true;
                     if (pauseButton != null)
@@ -169,7 +167,7 @@ namespace Game
                     i.Update(gameTime);
                 // Hits are checked before dead shots are removed, so a shot can still land on the
                 // frame it ends.
-                realTime();
+                checkHits();
                 deleteShot();
                 foreach (body i in bodys)
                 {
@@ -202,7 +200,7 @@ namespace Game
                 i.Draw(spriteBatch);
             // The side panel is drawn after the arena and before the tokens so the tokens sit on
             // top of it.
-            spriteBatch.Draw(fon2, new Rectangle(700, 0, 200, 500), Color.White);
+            spriteBatch.Draw(fonPanel, new Rectangle(700, 0, 200, 500), Color.White);
             foreach (jetton i in jettons)
                 i.Draw(spriteBatch);
             buttonOK.Draw(spriteBatch);
@@ -219,7 +217,7 @@ namespace Game
 
                 abcIsRound.Draw(spriteBatch);
             }
-            foreach (test i in TEST)
+            foreach (sight i in sights)
                 i.Draw(spriteBatch);
         }
         public void gameStart()
@@ -297,15 +295,15 @@ namespace Game
                         default: aktiv = 4; break;
                     }
                     // Walks rank 0, 1, 2... and takes the best-ranked tokens from the pool; if the
-                    // pool holds fewer than aktiv tokens, jjj keeps rising and the loop never
+                    // pool holds fewer than aktiv tokens, rank keeps rising and the loop never
                     // ends.
-                    for (int jjj = 0; aktiv > 0; jjj++)
-                        for (int iii = 0; iii < number.Count; iii++)
-                            if (jettons[number[iii]].selfNumder() == jjj)
+                    for (int rank = 0; aktiv > 0; rank++)
+                        for (int i = 0; i < number.Count; i++)
+                            if (jettons[number[i]].selfNumder() == rank)
                             {
-                                aktivJetton(jettons[number[iii]]);///активируем жетон
-                                jettons[number[iii]].countRound++;
-                                number.RemoveAt(iii);
+                                aktivJetton(jettons[number[i]]);///активируем жетон
+                                jettons[number[i]].countRound++;
+                                number.RemoveAt(i);
                                 aktiv--;///подобрали одного
                                 break;
                             }
@@ -394,18 +392,18 @@ namespace Game
             if ((isTrener == false) && (isCountRaound > 2) && (jettons.Count < 5))
             {
                 bool champion = true;
-                int chempion = 0;
+                int best = 0;
                 for (int i = 1; i < (jettons.Count); i++)
-                    if (jettons[i].selfOchki() > jettons[chempion].selfOchki())
+                    if (jettons[i].selfOchki() > jettons[best].selfOchki())
                     {
-                        chempion = i;
+                        best = i;
                     }
                 // A tie with the top score means there is no winner, and play goes on for another
                 // round.
                 for (int i = 0; i < jettons.Count; i++)
-                    if ((i != chempion) && (jettons[i].selfOchki() == jettons[chempion].selfOchki()))
+                    if ((i != best) && (jettons[i].selfOchki() == jettons[best].selfOchki()))
                     {
-                        chempion = i;
+                        best = i;
                         champion = false;
                         break;
                     };
@@ -415,7 +413,7 @@ namespace Game
                     foreach (jetton i in jettons)
                         if (i.selfActive())
                             i.klikJetton(i);
-                    readChempion(jettons[chempion]);
+                    showChempion(jettons[best]);
                     return;
                 }
             }
@@ -425,12 +423,12 @@ namespace Game
         {
             buttonOKChempion.visible = false;
         }
-        private void readChempion(jetton playr)
+        private void showChempion(jetton playr)
         {
             buttonOKChempion.visible = true;
             abcChempion.setText("ПОБЕДИТЕЛем является- " + playr.selfName() + "\n   выстрелов: " + playr.selfCountShot() + "\n   попаданий: " + playr.selfCountShell_hit() + "\n   ранений: " + playr.selfCountWounds());
         }
-        public void realTime()
+        public void checkHits()
         {
             foreach (body i in bodys)
             {
@@ -445,24 +443,24 @@ namespace Game
         }
         /// <summary>
         /// Fills in how far away, in the direction the fighter faces, the nearest other fighter and
-        /// the nearest shot coming toward it are, and stores lines for TEST to draw.
+        /// the nearest shot coming toward it are, and stores lines for sights to draw.
         /// </summary>
         private void requestDistance(body obgact)
         {
             int aktivPosit = 0;
-            // The token whose colour matches the fighter is found; with no match, slot 0 is used.
+            // The sight whose colour matches the fighter is found; with no match, slot 0 is used.
             for (int i = 0; i < 4; i++)// фишки всегда будут равны только четырем
-                if (TEST[i].color == obgact.colorrrr)
+                if (sights[i].color == obgact.color)
                     aktivPosit = i;
-            SpriteEffects ggg = obgact.turnEffect;////определение сторону в какую смотрит герой
+            SpriteEffects facing = obgact.turnEffect;////определение сторону в какую смотрит герой
             int lenghtFloor = 340; ///определение нового длинны пола
             List<Rectangle> floor1 = new List<Rectangle>();///пара или одиночна полова есть или новое появление роли
-            Rectangle floor2 = obgact.RectangleIntersects();
-            if (ggg == SpriteEffects.None)
+            Rectangle bodyRect = obgact.RectangleIntersects();
+            if (facing == SpriteEffects.None)
             {
                 // Sight band 340 long, starting at the fighter's front edge, with Y rounded down
                 // to the 100-pixel row.
-                floor1.Add(new Rectangle(floor2.X + floor2.Width, (floor2.Y / 100) * 100, lenghtFloor, 90));
+                floor1.Add(new Rectangle(bodyRect.X + bodyRect.Width, (bodyRect.Y / 100) * 100, lenghtFloor, 90));
                 // The arena is 700 wide, so the band wraps: a band from 500 to 840 splits into
                 // 500..700 and 0..140.
                 if (floor1[0].X + floor1[0].Width > 700)
@@ -475,7 +473,7 @@ namespace Game
             }
             else
             {
-                floor1.Add(new Rectangle(floor2.X - lenghtFloor, (floor2.Y / 100) * 100, lenghtFloor, 90));
+                floor1.Add(new Rectangle(bodyRect.X - lenghtFloor, (bodyRect.Y / 100) * 100, lenghtFloor, 90));
                 if (floor1[0].X < 0)
                 {
                     Rectangle minRect = floor1[0];
@@ -486,7 +484,7 @@ namespace Game
                     floor1[0] = minRect;
                 }
             }
-            TEST[aktivPosit].floor = floor1;
+            sights[aktivPosit].floor = floor1;
             int isBody = 0;///пока выставит значения проходит вычисления
             int isShot = 0;
             Rectangle floor = floor1[0];////определение пола(по первому массиву)
@@ -497,7 +495,7 @@ namespace Game
                 else////если нет
                     if (i.RectangleIntersects().Intersects(floor))////если этот body касается поля
                     {
-                        if (ggg == SpriteEffects.None)///если смотрит направо
+                        if (facing == SpriteEffects.None)///если смотрит направо
                         {
                             // Keeps the smallest non-zero distance; 0 means nothing was found, so
                             // a distance of exactly 0 is treated as no hit.
@@ -515,12 +513,12 @@ namespace Game
             {
                 // Shots facing the same way as the fighter are skipped, so only shots coming
                 // toward it count.
-                if (ggg == i.turnEffect)
+                if (facing == i.turnEffect)
                 { }
                 else
                     if (i.RectangleIntersects(floor, false))
                 {
-                    if (ggg == SpriteEffects.None)
+                    if (facing == SpriteEffects.None)
                     {
                         if (!((i.selfKoordinat() - obgact.selfKoordinat() >= isShot) && (isShot != 0)))
                             isShot = i.selfKoordinat() - obgact.selfKoordinat();
@@ -536,7 +534,7 @@ namespace Game
             ///////нужно вычислить градус отсутствия препятствий справа или слева
             bool mem1 = true, mem2 = true;
             int orintPosit = -1, startPosit;
-            if (ggg == SpriteEffects.None)
+            if (facing == SpriteEffects.None)
             {
                 orintPosit = 1;
 
@@ -544,17 +542,17 @@ namespace Game
             if (isBody != 0)
             {
                 mem1 = false;
-                TEST[aktivPosit].xBody = new Rectangle(obgact.selfKoordinat() + isBody * orintPosit, floor.Y, 2, 50);
+                sights[aktivPosit].xBody = new Rectangle(obgact.selfKoordinat() + isBody * orintPosit, floor.Y, 2, 50);
             }
             else
-                TEST[aktivPosit].xBody = new Rectangle(0, 0, 0, 0);
+                sights[aktivPosit].xBody = new Rectangle(0, 0, 0, 0);
             if (isShot != 0)
             {
                 mem2 = false;
-                TEST[aktivPosit].xShot = new Rectangle(obgact.selfKoordinat() + isShot * orintPosit, floor.Y + 40, 2, 40);
+                sights[aktivPosit].xShot = new Rectangle(obgact.selfKoordinat() + isShot * orintPosit, floor.Y + 40, 2, 40);
             }
             else
-                TEST[aktivPosit].xShot = new Rectangle(0, 0, 0, 0);
+                sights[aktivPosit].xShot = new Rectangle(0, 0, 0, 0);
             /////////////с пол который готов переходить вправо или влево поступить нужно соответвующе на присутствия на ниже стоящем полу
             if (floor1.Count > 1)
             {
@@ -568,7 +566,7 @@ namespace Game
                         else////если нет
                             if (i.RectangleIntersects().Intersects(floor))////если этот body касается поля
                             {
-                                if (ggg == SpriteEffects.None)///если смотрит направо
+                                if (facing == SpriteEffects.None)///если смотрит направо
                                 {
                                     if (!((i.selfKoordinat() >= isBody) && (isBody != 0)))
                                         isBody = i.selfKoordinat();
@@ -587,12 +585,12 @@ namespace Game
                 {
                     foreach (shot i in shots)////тоже самое только с пулями
                     {
-                        if (ggg == i.turnEffect)
+                        if (facing == i.turnEffect)
                         { }
                         else
                             if (i.RectangleIntersects(floor, false))
                         {
-                            if (ggg == SpriteEffects.None)
+                            if (facing == SpriteEffects.None)
                             {
                                 if (!((i.selfKoordinat() >= isShot) && (isShot != 0)))
                                     isShot = i.selfKoordinat();
@@ -609,18 +607,18 @@ namespace Game
                 }
                 orintPosit = -1;
                 startPosit = 700;
-                if (ggg == SpriteEffects.None)
+                if (facing == SpriteEffects.None)
                 {
                     orintPosit = 1;
                     startPosit = 0;
 
                 }
                 if ((isBody != 0) && (mem1))
-                    TEST[aktivPosit].xBody = new Rectangle(startPosit + (isBody - floor1[0].Width) * orintPosit, floor.Y, 2, 50);
+                    sights[aktivPosit].xBody = new Rectangle(startPosit + (isBody - floor1[0].Width) * orintPosit, floor.Y, 2, 50);
                 if ((isShot != 0) && (mem2))
-                    TEST[aktivPosit].xShot = new Rectangle(startPosit + (isShot - floor1[0].Width) * orintPosit, floor.Y + 40, 2, 40);
+                    sights[aktivPosit].xShot = new Rectangle(startPosit + (isShot - floor1[0].Width) * orintPosit, floor.Y + 40, 2, 40);
             }
-            TEST[aktivPosit].vizible = true;
+            sights[aktivPosit].vizible = true;
             // The distances go back to the fighter; 0 means nothing in sight.
             obgact.setClosestRival(isBody);
             obgact.setNearestShell(isShot);
@@ -629,13 +627,13 @@ namespace Game
         {
             bloks.Clear();
             floor.Clear();
-            Random rrr = new Random();
+            Random rand = new Random();
             // The grid is 10 columns of 70 pixels by 5 rows of 100; each cell gets a block with
             // odds 4 in 5, and its top edge becomes a 2-pixel floor strip.
             for (int i = 0; i < 10; i++)
                 for (int j = 1; j < 6; j++)
                 {
-                    if (rrr.Next(5) != 0)//роже легко много не может быть
+                    if (rand.Next(5) != 0)//роже легко много не может быть
                     {
                         bloks.Add(new blok(spriteBlok, i * 70, j * 100 - 10));
                         floor.Add(new Rectangle(i * 70, j * 100 - 10, 70, 2));
@@ -647,8 +645,7 @@ namespace Game
         {
             List<int> numer = new List<int>();
             int numderr = 0;/////номер положения в массиве хранимого
-            int result = -10///результат отсутствия результата
-            ;
+            int result = -10;///результат отсутствия результата
 
             // Selection sort by score, best first. With >= the last of equal scores wins, and
             // every score must be above -10 to be picked.
@@ -676,8 +673,8 @@ namespace Game
                 result = -10;
             }
             /////присваивание
-            for (int iiiiii = 0; iiiiii < numer.Count; iiiiii++)
-                jettons[numer[iiiiii]].setNumder(iiiiii);
+            for (int i = 0; i < numer.Count; i++)
+                jettons[numer[i]].setNumder(i);
             //////последняя работа (убиоает не полистых левa и правд  фишек в начале четвертого раунда
             if (!isTrener & jettons.Count > 4 && isCountRaound == 2)
             {
@@ -731,8 +728,8 @@ namespace Game
             }
             if (obdgect.selfName() == "тренер") isTrener = true;
             obdgect.klikJetton = new jetton.delegateKlicJetton(aktivJetton);///присваивание делагаты для объекта нажатие
-            obdgect.addBody = new jetton.delegetAddDody(addBody);///добавления боди в список боди
-            obdgect.deleteBody = new jetton.delegetAddDody(deleteBody);///удаление из списка боди
+            obdgect.addBody = new jetton.delegetAddBody(addBody);///добавления боди в список боди
+            obdgect.deleteBody = new jetton.delegetAddBody(deleteBody);///удаление из списка боди
             obdgect.setNumder(jettons.Count);
             jettons.Add(obdgect);
         }

@@ -14,7 +14,7 @@ namespace Game
     {
 
         public delegate void delegateKlicJetton(jetton obdgect);
-        public delegate void delegetAddDody(body obdgect);
+        public delegate void delegetAddBody(body obdgect);
         Texture2D sprite, spriteBody;
         Rectangle rect, rectActiv, rectSpriteBody;
         body soldier;
@@ -23,8 +23,8 @@ namespace Game
         ABC spriteName, spriteOchki;
        
 
-        public delegetAddDody addBody = null;
-        public delegetAddDody deleteBody = null;
+        public delegetAddBody addBody = null;
+        public delegetAddBody deleteBody = null;
         public delegateKlicJetton klikJetton = null;
         public int countRound = 0;
         int ochki = 0, shiftY = 0;

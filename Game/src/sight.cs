@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework.Input;
 
 namespace Game
 {
-    class test
+    class sight
     {
         public Texture2D image,image2;
         public Color color;

@@ -46,7 +46,7 @@ namespace Game.Tests
             int x = fighter.selfKoordinat();
             PlayOut();
             Assert.NotEqual(x, fighter.selfKoordinat());
-            Assert.Contains(fx.game.round.TEST, t => t.vizible);
+            Assert.Contains(fx.game.round.sights, t => t.vizible);
             Assert.True(Field<button>(fx.game.round, "buttonOK").visible);
             var player = Jettons.Single(j => j.selfName() == "player");
             Assert.Equal(5, player.selfCountShot());
@@ -173,7 +173,7 @@ namespace Game.Tests
                 for (int i = 0; i < 25; i++)
                 {
                     shells.ForEach(s => s.Update(new GameTime()));
-                    round.realTime();
+                    round.checkHits();
                 }
             }
             shooter.endRound();
